@@ -103,7 +103,7 @@ public class BaseObj : MonoBehaviour
 		// returns 0.
 		get {Util.trace("Don't check alpha this way!");return 0; }
 		set {
-			t.go(this, 0, new to { alpha = value});}
+			TweenHelper.Animate(this, 0, new TweenOptions { alpha = value});}
 	}
 	public bool active{ //simple active variable
 		get { return gameObject.activeSelf; }

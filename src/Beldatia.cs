@@ -82,7 +82,7 @@ public class Beldatia : MonoBehaviour {
         secondsFirstEver = 0;
         // Stores the close time in UTC.
         interstitialLastCalled = System.DateTime.UtcNow;
-        GameVars.core.smashManager.BeginSmashing();
+        gv.core.smashManager.BeginSmashing();
     }
 
     public static void ShowRewardVideo() 
@@ -110,7 +110,7 @@ public class Beldatia : MonoBehaviour {
         hasClosed = true;
 
         // Audio resumes only if the player has audio enabled.
-        if (PlayerData.saveData.audioEnabled)
+        if (pd.saveData.audioEnabled)
         {
             AudioListener.pause = false;
         }
@@ -127,7 +127,7 @@ public class Beldatia : MonoBehaviour {
             allowRewardGive = true;
         }
 
-        GameVars.core.smashManager.BeginSmashing();
+        gv.core.smashManager.BeginSmashing();
     }
 
     public static void GiveReward() 

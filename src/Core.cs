@@ -1,5 +1,3 @@
-using CodeStage.AntiCheat.ObscuredTypes;
-
 using Facebook.Unity;
 using System;
 using System.Collections.Generic;
@@ -7,7 +5,6 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using UnityEngine.Purchasing;
-using UnityEngine.Purchasing.Security;
 using TMPro;
 using MoreMountains.NiceVibrations;
 using GameAnalyticsSDK;
@@ -367,7 +364,7 @@ public class Core : MonoBehaviour, IStoreListener
 
         //TURN OFF COVER
         BaseObj coverRef = cover.GetComponent<BaseObj>();
-        t.go(coverRef, 0.3, new to { alpha = 0 });
+        TweenHelper.Animate(coverRef, 0.3, new TweenOptions { alpha = 0 });
 
 
 
@@ -523,8 +520,8 @@ public class Core : MonoBehaviour, IStoreListener
         {
             shouldTriggerScoreBounce = false;
             BaseObj _r = scoreTxt.transform.parent.gameObject.GetComponent<BaseObj>();
-            t.go(_r, 0, new to { scale = 0.011 });
-            t.go(_r, 0.1, new to { scale = 0.01 });
+            TweenHelper.Animate(_r, 0, new TweenOptions { scale = 0.011 });
+            TweenHelper.Animate(_r, 0.1, new TweenOptions { scale = 0.01 });
         }
 
 

@@ -20,6 +20,7 @@ using System.IO;
         FileStream file = File.Create(Application.persistentDataPath + "/" + loadStr + ".gd");
         bf.Serialize(file, pd.saveData);
         file.Close();
+        if (backUp) { BackUpSave(); }
     }
     public static void Load()
     {
@@ -36,8 +37,8 @@ using System.IO;
         }
         else
         {
-            firstLaunch = true;
             pd.saveData = new SaveData();
+            firstLaunch = !RestoreFromBackup();
         }
         // A loaded save with tapPower 0 is treated as bad data and replaced by a fresh SaveData; a
         // first launch skips this check.

@@ -228,7 +228,7 @@ public class EntryManager : MonoBehaviour {
     public void Flash()
     {
         flash.gameObject.SetActive(true);
-        t.go(flash.GetComponent<BaseObj>(), 0, new to() { alpha = 1 });
-        t.go(flash.GetComponent<BaseObj>(), 0.5, new to() { alpha = 0 });
+        TweenHelper.Animate(flash.GetComponent<BaseObj>(), 0, new TweenOptions() { alpha = 1 });
+        TweenHelper.Animate(flash.GetComponent<BaseObj>(), 0.5, new TweenOptions() { alpha = 0 });
     }
 }

@@ -3,9 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
-using PathologicalGames;
 using TMPro;
-using Soomla.Store;
 using MoreMountains.NiceVibrations;
 
 /// <summary>

@@ -1,10 +1,6 @@
-using Soomla.Store;//android
-using Soomla;
 using UnityEngine;
 using Facebook.Unity;
-using UnityEngine.Events;
 using UnityEngine.Purchasing;
-using UnityEngine.Purchasing.Extension;
 
 /// <summary>
 /// Unity IAP wrapper for the single non-consumable remove-ads product. Core receives the IAP

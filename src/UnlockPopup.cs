@@ -31,7 +31,7 @@ public class UnlockPopup : MonoBehaviour
     {
         lvlUpSound.Play();
         // Smashing stops here and Close restarts it, so every Open needs a matching Close.
-        GameVars.core.smashManager.StopSmashing();
+        gv.core.smashManager.StopSmashing();
         Util.Vibrate(HapticTypes.Success);
         this.gameObject.SetActive(true);
 
@@ -51,7 +51,7 @@ public class UnlockPopup : MonoBehaviour
 
         // Shows base value times the marketing multiplier: a value of 5 with marketing 2 reads 10
         // per piece.
-        txtValue.text = GameVars.dollarSymbol+(prize.value*PlayerData.saveData.marketing)+"/"+Localizer.GetString("piece");;
+        txtValue.text = gv.dollarSymbol+(prize.value*pd.saveData.marketing)+"/"+Localizer.GetString("piece");;
         // Loads "<name>_<id>_a" from Resources. Resources.Load gives null when no such sprite
         // exists.
         prizeItem.sprite = Resources.Load<Sprite>(prize.name + "_" + prize.id+"_a");
@@ -86,7 +86,7 @@ public class UnlockPopup : MonoBehaviour
     public void Close()
     {
         // The rating prompt appears only when closing at levels 11, 23 and 35.
-        if (PlayerData.saveData.level == 11 || PlayerData.saveData.level == 23 || PlayerData.saveData.level == 35) 
+        if (pd.saveData.level == 11 || pd.saveData.level == 23 || pd.saveData.level == 35) 
         {
             GeneralServices.AskRate();
         }
@@ -94,8 +94,8 @@ public class UnlockPopup : MonoBehaviour
         this.gameObject.SetActive(false);
 
         // The popup is hidden before the next unlock message is sent.
-        GameVars.core.SendNextUnlockMessage();
-        GameVars.core.smashManager.BeginSmashing();
+        gv.core.SendNextUnlockMessage();
+        gv.core.smashManager.BeginSmashing();
     }
     // Update is called once per frame
     void Update () {

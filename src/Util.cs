@@ -187,7 +187,7 @@ public static class Util {
     public static void Vibrate(HapticTypes _type) 
     {
         // Does nothing unless the player has haptics enabled.
-        if (PlayerData.saveData.haptics) 
+        if (pd.saveData.haptics) 
         {
             MMVibrationManager.Haptic(_type);
         }
