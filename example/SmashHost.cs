@@ -106,7 +106,8 @@ public class SmashHost
         core.smasherHolder.name = "SmasherHolder";
         core.cover.AddComponent<BaseObj>();
         core.newItemAtLabel.gameObject.AddComponent<BaseObj>();
-        Parent(core.tapToSmash.gameObject, "tapToSmashHolder").AddComponent<BaseObj>();
+        GameObject tapToSmash = Parent(core.tapToSmash.gameObject, "tapToSmashHolder");
+        tapToSmash.AddComponent<BaseObj>();
         Parent(core.scoreTxt.gameObject, "scoreHolder").AddComponent<BaseObj>();
         core.MenuObjects.AddComponent<MenuManager>();
         smash.smashObj.objShadow.gameObject.AddComponent<Canvas>();
@@ -134,7 +135,7 @@ public class SmashHost
         Button(Child(offline.gameObject, "offlineCollectBasic"), "offlineCollectBasic");
         Button(offline.btnBkgd.gameObject, "offlineCollectReward");
 
-        foreach (GameObject hidden in new[] { core.policyPopup.gameObject, core.processingPopup.gameObject, core.adComingPopup.gameObject, settings.gameObject, details.gameObject, details.GoldTxtRef })
+        foreach (GameObject hidden in new[] { core.policyPopup.gameObject, core.processingPopup.gameObject, core.adComingPopup.gameObject, settings.gameObject, details.gameObject, details.GoldTxtRef, tapToSmash })
         {
             hidden.SetActive(false);
         }

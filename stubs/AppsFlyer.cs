@@ -2,13 +2,9 @@
 // is tracked or sent.
 public static class AppsFlyer
 {
-    public static string appID, devKey, callbackObject;
+    public static string appID, devKey;
 
     public static void setAppID(string appleAppId) { appID = appleAppId; }
 
-    public static void init(string key, string callbackObjectName)
-    {
-        devKey = key;
-        callbackObject = callbackObjectName;
-    }
+    public static void init(string key, string callbackObjectName) { devKey = key; }
 }

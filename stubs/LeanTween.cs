@@ -8,7 +8,7 @@ using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 
-public enum LeanTweenType { notUsed, linear, easeInCirc, easeOutCirc, easeInOutCirc, easeOutBack, easeOutExpo, easeOutQuad }
+public enum LeanTweenType { notUsed, linear }
 
 public class LTDescrOptional
 {
