@@ -114,9 +114,14 @@ namespace UnityEngine
             set { localPosition = _parent == null ? value : value - _parent.position; }
         }
 
-        // As Unity's SetParent(parent): the world position stays.
+        // As Unity's SetParent(parent): the world position stays, and a parent that is the transform
+        // itself or one of its children is refused.
         public void SetParent(Transform parent)
         {
+            for (Transform t = parent; t != null; t = t._parent)
+            {
+                if (t == this) { return; }
+            }
             Vector3 world = position;
             _parent = parent;
             position = world;

@@ -44,9 +44,10 @@ public class SmashTests
     }
 
     [Fact]
-    public void TapsAreDroppedWhileSettingsAreOpenOrFasterThanATenthOfASecond()
+    public void TapsAreDroppedWhileSettingsAreOpenFasterThanATenthOfASecondOrJustAfterTheReveal()
     {
         SmashHost host = Play.Start();
+        SmashManager smash = gv.core.smashManager;
         host.Click("BigTap");
         host.Click("BigTap");
         host.Step(0.05f);
@@ -59,6 +60,15 @@ public class SmashTests
         host.Click("settingsBack");
         host.Step(0.5f);
         Assert.Equal("4", host.Text("countTxt"));
+
+        host.TapWhile(() => smash.destroyState == 0);
+        host.Click("BigTap");
+        host.Step(0.2f);
+        Assert.Equal("junk_2_a", smash.smashObj.objShadow.sprite.name);
+        host.Step(0.3f);
+        host.Click("BigTap");
+        host.Step(0.2f);
+        Assert.Equal("junk_2_b", smash.smashObj.objShadow.sprite.name);
     }
 
     [Fact]
