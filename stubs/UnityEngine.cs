@@ -241,7 +241,7 @@ namespace UnityEngine
             }
             foreach (MonoBehaviour b in behaviours.ToList())
             {
-                if (b.started && b.gameObject.activeInHierarchy && !b.gameObject.destroyed) { Call(b, "Update"); }
+                if (b.started && b.gameObject.activeInHierarchy) { Call(b, "Update"); }
             }
             foreach (Invocation i in invokes.ToList())
             {

@@ -8,22 +8,12 @@ using Xunit;
 
 public class LibraryTests
 {
-    static string Err(Action action)
-    {
-        TextWriter before = Console.Error;
-        StringWriter captured = new StringWriter();
-        Console.SetError(captured);
-        try { action(); }
-        finally { Console.SetError(before); }
-        return captured.ToString();
-    }
-
     [Fact]
     public void TheDarkXmlSelfCheckLogsNoFailure()
     {
         Play.Reset();
         string folder = Directory.GetCurrentDirectory();
-        string log = Err(() =>
+        string log = Play.Out(() =>
         {
             Directory.SetCurrentDirectory(AppContext.BaseDirectory);
             new GameObject("check").AddComponent<DarkXMLUnitTests>();
@@ -89,9 +79,9 @@ public class LibraryTests
     {
         Play.Reset();
         AlvaraLogger.SetDebug(false);
-        Assert.Equal(string.Empty, Err(() => AlvaraLogger.LogError("hidden")));
+        Assert.Equal(string.Empty, Play.Out(() => AlvaraLogger.LogError("hidden")));
         AlvaraLogger.SetDebug(true);
-        Assert.Contains("shown", Err(() => AlvaraLogger.LogError("shown")));
+        Assert.Contains("shown", Play.Out(() => AlvaraLogger.LogError("shown")));
     }
 
     [Fact]

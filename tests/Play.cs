@@ -102,14 +102,15 @@ public static class Play
         }
     }
 
-    /// <summary>What the action writes to stdout.</summary>
+    /// <summary>What the action writes to stdout and stderr.</summary>
     public static string Out(Action action)
     {
-        TextWriter before = Console.Out;
+        TextWriter output = Console.Out, errors = Console.Error;
         StringWriter captured = new StringWriter();
         Console.SetOut(captured);
+        Console.SetError(captured);
         try { action(); }
-        finally { Console.SetOut(before); }
+        finally { Console.SetOut(output); Console.SetError(errors); }
         return captured.ToString();
     }
 }
