@@ -75,9 +75,10 @@ public static class LeanTween
         });
     }
 
+    // The vector with its x (axis 0) or y (axis 1) set.
     static Vector3 With(Vector3 v, int axis, float value)
     {
-        if (axis == 0) { v.x = value; } else if (axis == 1) { v.y = value; } else { v.z = value; }
+        if (axis == 0) { v.x = value; } else { v.y = value; }
         return v;
     }
 

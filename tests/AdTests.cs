@@ -7,6 +7,14 @@ using Xunit;
 
 public class AdTests
 {
+    static void ComeBackAfter(SmashHost host, TimeSpan away)
+    {
+        host.Pause();
+        pd.saveData.awayTime = (DateTime.UtcNow - away).ToString();
+        host.Resume();
+        host.Step(2);
+    }
+
     [Fact]
     public void TheGoldenBrickVideoMakesTheBlockPayThreeAPieceForThirtySeconds()
     {
@@ -107,10 +115,7 @@ public class AdTests
     public void AfterFiveMinutesAwayTheCollectPaysAndTheDailyReminderIsSet()
     {
         SmashHost host = Play.Start();
-        host.Pause();
-        pd.saveData.awayTime = DateTime.UtcNow.AddMinutes(-5).ToString();
-        host.Resume();
-        host.Step(2);
+        ComeBackAfter(host, TimeSpan.FromMinutes(5));
         Assert.Equal("Welcome back!", host.Text("offlinePopup/txtTitle"));
         Assert.Equal("105", host.Text("txtCash"));
         Assert.Equal("$105", host.Text("txtBasicAmt"));
@@ -150,10 +155,7 @@ public class AdTests
     public void OfflineEarningsStopAtOneDay()
     {
         SmashHost host = Play.Start();
-        host.Pause();
-        pd.saveData.awayTime = DateTime.UtcNow.AddDays(-3).ToString();
-        host.Resume();
-        host.Step(2);
+        ComeBackAfter(host, TimeSpan.FromDays(3));
         Assert.Equal("$1540", host.Text("txtBasicAmt"));
     }
 }
