@@ -278,7 +278,7 @@ namespace UnityEngine
         {
             foreach (MonoBehaviour b in behaviours.ToList())
             {
-                if (b.gameObject.activeInHierarchy && Find(b.GetType(), method, args.Length) != null) { Call(b, method, args); }
+                if (b.gameObject.activeInHierarchy) { Call(b, method, args); }
             }
         }
 
@@ -289,7 +289,7 @@ namespace UnityEngine
                 if (b.awoken || !b.gameObject.activeInHierarchy) { continue; }
                 b.awoken = true;
                 sleeping.Remove(b);
-                if (Find(b.GetType(), "Awake", 0) != null) { Call(b, "Awake"); }
+                Call(b, "Awake");
             }
         }
 
