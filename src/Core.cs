@@ -233,8 +233,10 @@ public class Core : MonoBehaviour, IStoreListener
 
     void LoadAds()
     {
-
-
+        if (!pd.saveData.removedAds)
+        {
+            Beldatia.LoadBanner();
+        }
     }
 
 

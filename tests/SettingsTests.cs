@@ -135,6 +135,8 @@ public class SettingsTests
     {
         string data = Play.NewFolder();
         SmashHost host = Play.Start(data);
+        host.Step(3.1f);
+        Assert.True(AlvaraBELDATIAHelper.Instance.bannerShown);
         FakeStore.paysForPurchases = true;
         host.Click("settings");
         host.Click("removeAds");
@@ -143,6 +145,12 @@ public class SettingsTests
         Assert.Contains("remove_ads_bought", FB.loggedEvents);
         Assert.False(host.Click("removeAds"));
         Assert.Equal(0.7f, Camera.main.transform.position.y);
+        host.Step(3);
+        Assert.False(AlvaraBELDATIAHelper.Instance.bannerShown);
+
+        host.Quit();
+        Play.Start(data).Step(3.1f);
+        Assert.False(AlvaraBELDATIAHelper.Instance.bannerShown);
     }
 
     [Fact]
