@@ -93,10 +93,10 @@ public class Beldatia : MonoBehaviour {
         hasClosed = false;
         allowRewardGive = false;
 
-        AudioListener.pause = true;
-
         if (IsRewardReady)
         {
+            AudioListener.pause = true;
+
             // Freezes game time while the video plays. CloseRewardVideo restores it to 1.
             Time.timeScale = 0;
 

@@ -1095,7 +1095,7 @@ public class Core : MonoBehaviour, IStoreListener
 
         smashManager.objDetails.transform.position = new Vector3(-0.11f, 3.56f, 0);
 
-        newItemAtLabel.gameObject.SetActive(true);
+        newItemAtLabel.gameObject.SetActive(gv.GetNextLevelUnlock(2) != -1 && pd.saveData.level <= 200);
         MenuObjects.SetActive(true);
         scoreTxt.gameObject.SetActive(true);
 

@@ -32,8 +32,20 @@ using System.IO;
             // save data and plain values.
             bf.Binder = new SaveDataBinder();
             FileStream file = File.Open(Application.persistentDataPath + "/" + loadStr + ".gd", FileMode.Open);
-            pd.saveData = (SaveData)bf.Deserialize(file);
-            file.Close();
+            try
+            {
+                pd.saveData = (SaveData)bf.Deserialize(file);
+            }
+            catch (SerializationException)
+            {
+                // A truncated or refused save is treated like a missing one.
+                pd.saveData = new SaveData();
+                firstLaunch = !RestoreFromBackup();
+            }
+            finally
+            {
+                file.Close();
+            }
         }
         else
         {

@@ -46,22 +46,23 @@ public class Localizer : MonoBehaviour
     }
 
     /// <summary>
-    /// Re-applies every registered field, for example after ParseXML loads another language. Each
-    /// str call re-registers the same field, which updates that entry in place and does not add a
-    /// new one.
+    /// Re-applies every registered field that still exists, for example after ParseXML loads
+    /// another language. Each str call re-registers the same field, which updates that entry in
+    /// place and does not add a new one.
     /// </summary>
     public static void UpdateReferences()
     {
         for (int i = 0; i < TextReferences.Count; i++)
         {
             var t = TextReferences[i];
+            if (t.reference == null) { continue; }
             Localizer.str(t.reference, t.key, t.num);
         }
      }
 
     /// <summary>
     /// Keeps one entry per text component and overwrites its key and num. Entries are never
-    /// removed, so destroyed components stay in the list.
+    /// removed, so destroyed components stay in the list and UpdateReferences skips them.
     /// </summary>
     private static void SetReference(TextMeshProUGUI textRef, string _key, string _num = "")
     {

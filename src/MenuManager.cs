@@ -13,7 +13,7 @@ public class MenuManager : MonoBehaviour {
         float curPosCheck = -4.5f;
         for(int index=0; index<gv.core.entries.Count; curPosCheck -= 1.5f, index++) {
             var go = gv.core.entries[index].gameObject;
-            if(gameObject.transform.position.x < curPosCheck) {
+            if(gameObject.transform.position.x > curPosCheck) {
                 continue;
             }
             else {

@@ -407,11 +407,17 @@ public class SmashManager : MonoBehaviour
     }
 
     /// <summary>
-    /// One hit. Helper and saw hits are dropped unless in state 0. A hammer tap removes tapPower
-    /// blocks on the basic block, but exactly 1 on the prize.
+    /// One hit. Every hit is dropped once the prize is broken (state 2), and helper and saw hits
+    /// unless in state 0. A hammer tap removes tapPower blocks on the basic block, but exactly 1 on
+    /// the prize.
     /// </summary>
     public void SmashImpact(bool isMini = false, bool isSaw = false)
     {
+        if(destroyState == 2)
+        {
+            return;
+        }
+
         if(isMini || isSaw)
         {
             if(destroyState != 0)
@@ -712,8 +718,7 @@ public class SmashManager : MonoBehaviour
 
     /// <summary>
     /// While on the basic block, blocksTotal is reset to the current count, so the mask refills to
-    /// full for the rest of the block. Unlike the saw, the EndGoldBlock timer is not cancelled on
-    /// restart.
+    /// full for the rest of the block. As with the saw, a restart resets the EndGoldBlock timer.
     /// </summary>
     public void StartGoldBlock()
     {
@@ -741,6 +746,7 @@ public class SmashManager : MonoBehaviour
             SmashImpact();
             SmashImpact();
         }
+        CancelInvoke("EndGoldBlock");
         Invoke("EndGoldBlock", 30f);
     }
 

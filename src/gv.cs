@@ -159,7 +159,7 @@ public static class gv
         if (pd.saveData.speedLevel == 11) { return 0.3f; }
         // Past level 11 the delay drops 0.005 a level from 0.3 and stops at 0.1.
         var speed = 0.3f;
-        speed -= pd.saveData.speedLevel * 0.005f;
+        speed -= (pd.saveData.speedLevel - 11) * 0.005f;
         if (speed < 0.1) { speed = 0.1f; }
         return speed;
     }

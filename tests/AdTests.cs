@@ -65,14 +65,23 @@ public class AdTests
     }
 
     [Fact]
-    public void TheChainsawBreaksARevealedPrizeAtOnce()
+    public void TheChainsawOrTheGoldenBrickBreaksAHitPrizeAtOnceAndSendsOneLevel()
     {
         SmashHost host = Play.Start();
         SmashManager smash = gv.core.smashManager;
-        host.TapWhile(() => smash.destroyState == 0);
-        host.Click("entryPushed", 1);
-        host.Step(0.1f);
-        Assert.Equal(2, smash.destroyState);
+        foreach (int entry in new[] { 1, 0 })
+        {
+            int level = pd.saveData.level;
+            host.TapWhile(() => smash.destroyState == 0);
+            host.Step(0.6f);
+            host.Click("BigTap");
+            host.Step(0.1f);
+            host.Click("entryPushed", entry);
+            host.Step(0.1f);
+            Assert.Equal(2, smash.destroyState);
+            host.Step(3);
+            Assert.Equal(level + 1, pd.saveData.level);
+        }
     }
 
     [Fact]

@@ -35,6 +35,23 @@ public class LibraryTests
     }
 
     [Fact]
+    public void DarkXmlReadsPastTheDeclarationAndWritesBackWhatItHolds()
+    {
+        DarkXML xml = new DarkXML("<?xml version='1.0'?>\n<!-- strings -->\n<strings><a q='1 &amp; &lt;2&gt; &quot;x&quot;'/><b><c/></b></strings>");
+        Assert.Equal("strings", xml.Name);
+        Assert.Equal("1 & <2> \"x\"", new DarkXML(xml.ToXMLString()).GetChildAt(0).GetAttribute("q"));
+
+        DarkXML b = xml.GetChildAt(1);
+        xml.GetChildAt(0).AddChild(b.GetChildAt(0));
+        Assert.True(b.IsLeaf());
+        Assert.Equal("<b/>", b.ToXMLString());
+
+        DarkXML leaf = new DarkXML("<k>old</k>");
+        leaf.Text = string.Empty;
+        Assert.Equal("<k/>", leaf.ToXMLString());
+    }
+
+    [Fact]
     public void NumbersShortenFromSixDigits()
     {
         Assert.Equal("12345", Util.ConvertNumber(12345));

@@ -1,6 +1,5 @@
 using System.Collections;
 using System.IO;
-using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 using UnityEngine;
 using Xunit;
@@ -60,15 +59,19 @@ public class SaveTests
     }
 
     [Fact]
-    public void ASaveHoldingAForeignTypeIsRefused()
+    public void ASaveHoldingAForeignTypeIsRefusedAndTheBackupIsRestored()
     {
-        Play.Reset();
-        Application.persistentDataPath = Play.NewFolder();
-        using (FileStream file = File.Create(Path.Combine(Application.persistentDataPath, "savedGameFinal.gd")))
+        string data = Play.NewFolder();
+        SmashHost host = Play.Start(data);
+        pd.saveData.gold = 1234;
+        host.Quit();
+        using (FileStream file = File.Create(Path.Combine(data, "savedGameFinal.gd")))
         {
             new BinaryFormatter().Serialize(file, new ArrayList { 1 });
         }
-        Assert.Throws<SerializationException>(() => DataManager.Load());
+
+        host = Play.Start(data);
+        Assert.Equal("$1234", host.Text("scoreTxt"));
     }
 
     [Fact]

@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using UnityEngine;
 using System.Xml;
+using System.Security;
 using System.Collections.Generic;
 
 
@@ -21,7 +22,7 @@ namespace MelleVia.DarkXML
         private List<DarkXML> _children;
         /// <summary>
         /// Stays null until a parse sees non-empty content. After such a parse it holds the raw
-        /// inner markup as given, even when children were also built from it.
+        /// inner markup as given, unless children were built from it.
         /// </summary>
         private string _text;
         public DarkXML Parent { get; private set; } // readonly
@@ -45,9 +46,10 @@ namespace MelleVia.DarkXML
                 return _text;
             }
             set {
-                // Old children are detached first, so the new value replaces them instead of
-                // adding to them.
+                // Old children and text are dropped first, so the new value replaces them
+                // instead of adding to them.
                 RemoveChildren();
+                _text = null;
                 ParseInnerXML(value);
             }
         }
@@ -84,8 +86,11 @@ namespace MelleVia.DarkXML
         public static void Save(string path, DarkXML xml)
         {
             StreamWriter sw = new StreamWriter(path);
-            sw.Write(xml.ToXMLString());
-            sw.Close();
+            try {
+                sw.Write(xml.ToXMLString());
+            } finally {
+                sw.Close();
+            }
         }
 
         /// <summary>
@@ -95,8 +100,12 @@ namespace MelleVia.DarkXML
         public static DarkXML Load(string path)
         {
             StreamReader sr = new StreamReader(path);
-            string data = sr.ReadToEnd();
-            sr.Close();
+            string data;
+            try {
+                data = sr.ReadToEnd();
+            } finally {
+                sr.Close();
+            }
             return new DarkXML(data, path);
         }
 
@@ -329,9 +338,10 @@ namespace MelleVia.DarkXML
 
         public void AddChild(DarkXML xml)
         {
-            // A node that is already a child moves to the end instead of being listed twice.
-            if(_children.Contains(xml)){
-                RemoveChild(xml);
+            // A node is taken from its old parent first, so one that is already a child moves to
+            // the end instead of being listed twice.
+            if(xml.Parent != null){
+                xml.Parent.RemoveChild(xml);
             }
 
             _children.Add(xml);
@@ -342,9 +352,9 @@ namespace MelleVia.DarkXML
         {
             // Removal happens before Insert, so index counts positions without this node. With
             // children [a,b,c], AddChildAt(2, a) gives [b,c,a]. Insert throws if index exceeds the
-            // count.
-            if(_children.Contains(xml)){
-                RemoveChild(xml);
+            // count. A node under another parent is taken from it first.
+            if(xml.Parent != null){
+                xml.Parent.RemoveChild(xml);
             }
 
             _children.Insert(index, xml);
@@ -451,7 +461,7 @@ namespace MelleVia.DarkXML
             result += "<" + Name; // Tag
             foreach(string key in _attributes.Keys)
             {
-                result += " " + key + "=\"" + _attributes[key] + "\""; // Key Value
+                result += " " + key + "=\"" + SecurityElement.Escape(_attributes[key]) + "\""; // Key Value
             }
 
             if (IsLeaf ()) {
@@ -497,7 +507,7 @@ namespace MelleVia.DarkXML
             result = "<" + Name;
             foreach(string key in _attributes.Keys)
             {
-                result += " " + key + "=\"" + _attributes[key] + "\"";
+                result += " " + key + "=\"" + SecurityElement.Escape(_attributes[key]) + "\"";
             }
             result += "/>";
 
@@ -527,8 +537,8 @@ namespace MelleVia.DarkXML
         {
             StringReader sr = new StringReader(data);
             using (XmlReader reader = XmlReader.Create(sr)) {
-                // The first node read is taken to be the element itself.
-                reader.Read();
+                // Skips a declaration, comments and whitespace, so the reader stands on the element.
+                reader.MoveToContent();
 
                 if(reader.HasAttributes)
                 {
@@ -593,9 +603,9 @@ namespace MelleVia.DarkXML
                         }
                     } else {
                         //fallback for manual xml with no children
-                        if (node != string.Empty) {
+                        if (node != string.Empty && IsLeaf()) {
                             // Reached at the wrapper's end tag after the last child as well as on
-                            // text, so any non-empty content is stored raw in _text.
+                            // text; only content that built no children is stored raw in _text.
                             _text = node;
                         } 
                         reader.Read ();
