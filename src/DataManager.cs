@@ -87,10 +87,10 @@ using System.IO;
     }
     public static bool RestoreFromBackup()
     {
-        float didb = PlayerPrefs.GetFloat("gold", -1);
+        float backedUpGold = PlayerPrefs.GetFloat("gold", -1);
         // -1 is the default returned when "gold" was never written, so it marks that no backup
         // exists.
-        if (didb == -1) { return false; }
+        if (backedUpGold == -1) { return false; }
         pd.saveData.gold = PlayerPrefs.GetFloat("gold");
         pd.saveData.level = PlayerPrefs.GetInt("level");
         // Bools are stored as 1 or 0 ints and read back through Convert.ToBoolean.

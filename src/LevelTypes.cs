@@ -100,10 +100,10 @@ public class LevelTypes : MonoBehaviour
     /// </summary>
     public static LevelType GetUnlockedLevel()
     {
-        int _millstones = gv.GetNextLevelUnlock(1);
+        int _milestone = gv.GetNextLevelUnlock(1);
         for (int i = 0; i < LevelUnlockTimes.Count; i++){
             int lut = LevelUnlockTimes[i];
-            if(_millstones == lut){
+            if(_milestone == lut){
                 return LevelUnlockOrder[i];
             }
         }

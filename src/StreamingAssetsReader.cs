@@ -4,7 +4,7 @@ public static class StreamingAssetsReader {
 
     public static string Read(string filePath) 
     {
-        string sourceFilePath = null;
+        string sourceText = null;
         string _path = string.Format("{0}/{1}", Application.streamingAssetsPath, filePath);
         
         // On Android the streaming assets sit inside the compressed package, so they are read
@@ -15,12 +15,12 @@ public static class StreamingAssetsReader {
 
             // Spins until the request finishes, so Read returns its text synchronously.
             while (!reader.isDone) { }
-            sourceFilePath = reader.text;
+            sourceText = reader.text;
         }
         else 
         {
-            sourceFilePath = System.IO.File.ReadAllText(_path);
+            sourceText = System.IO.File.ReadAllText(_path);
         }
-        return sourceFilePath;
+        return sourceText;
     }
 }

@@ -104,10 +104,10 @@ public static class Util {
         // Sized the same way as MakeImage, 0.005 units per pixel.
         _base.imgContainer.GetComponent<RectTransform>().sizeDelta = new Vector2(_img.texture.width * 0.005f, _img.texture.height * 0.005f);
 
-        Vector2 test = _img.bounds.size;
+        Vector2 _spriteSize = _img.bounds.size;
         // The collider is half the sprite bounds. At 100 pixels per unit, a 200 px sprite has
         // bounds 2, so the collider is 1, which matches the image width.
-        _col.size = new Vector3(test.x * 0.5f, test.y * 0.5f, 0);
+        _col.size = new Vector3(_spriteSize.x * 0.5f, _spriteSize.y * 0.5f, 0);
         _base.trans.sizeDelta = new Vector2(_col.size.x, _col.size.y);
 
         _container.GetComponent<RectTransform>().SetParent(parent.transform);

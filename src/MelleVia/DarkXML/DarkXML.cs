@@ -588,12 +588,12 @@ namespace MelleVia.DarkXML
                         try {
                             // ReadOuterXml also moves the reader past this element, so no separate
                             // Read is needed here.
-                            string children = reader.ReadOuterXml ();
+                            string childXml = reader.ReadOuterXml ();
 
 
                             //Create child xml and add it to the child list
                             DarkXML child = new
-                                DarkXML (children, FilePath);
+                                DarkXML (childXml, FilePath);
 
                             this.AddChild (child);
                         } catch {

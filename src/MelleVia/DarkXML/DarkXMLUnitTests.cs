@@ -76,17 +76,17 @@ namespace MelleVia.DarkXML
             {
                 Debug.LogError("TestGetChildAt Failed!");
             }
-            if (!TestToDarkXMLString())
+            if (!TestToXMLString())
             {
-                Debug.LogError("TestToDarkXMLString Failed!");
+                Debug.LogError("TestToXMLString Failed!");
             }
-            if(!TestToOutterDarkXMLString())
+            if(!TestToOutterXMLString())
             {
-                Debug.LogError("TestToOutterDarkXMLString Failed!");
+                Debug.LogError("TestToOutterXMLString Failed!");
             }
-            if(!TestToInnerDarkXMLString())
+            if(!TestToInnerXMLString())
             {
-                Debug.LogError("TestToInnerDarkXMLString Failed!");
+                Debug.LogError("TestToInnerXMLString Failed!");
             }
 
             if (!TestParent())
@@ -333,21 +333,21 @@ namespace MelleVia.DarkXML
             return xml.GetChildAt(0) == xml.GetChild("a");
         }
 
-        bool TestToDarkXMLString()
+        bool TestToXMLString()
         {
             DarkXML xml = new DarkXML("<xml><a><b/></a></xml>");
             // Three spaces per level and no trailing newline.
             return xml.ToXMLString() == "<xml>\n   <a>\n      <b/>\n   </a>\n</xml>";
         }
 
-        bool TestToOutterDarkXMLString()
+        bool TestToOutterXMLString()
         {
             DarkXML xml = new DarkXML("<xml><a><b/></a></xml>");
             // Children are left out and the tag always self-closes.
             return xml.ToOutterXMLString() == "<xml/>";
         }
 
-        bool TestToInnerDarkXMLString()
+        bool TestToInnerXMLString()
         {
             DarkXML xml = new DarkXML("<xml><a><b/></a></xml>");
             // Indentation restarts at level 0 for each child.
