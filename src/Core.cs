@@ -353,7 +353,6 @@ public class Core : MonoBehaviour, IStoreListener
         BeginSmash();
 
 
-        //TRYING THIS
         if (pd.saveData.firstOpen)
         {
             ToggleTapToSmash(true);
@@ -398,7 +397,7 @@ public class Core : MonoBehaviour, IStoreListener
         {
             LeanTween.value(tapToSmash.gameObject, (float _val) =>
             {
-                tapToSmash.color = Util.GetColor("FFFEDC", _val);
+                tapToSmash.color = Util.GetColor(gv.coreYellow, _val);
             }, 1, 0.5f, 0.3f).setRepeat(-1).setLoopPingPong();
 
         }
@@ -436,7 +435,6 @@ public class Core : MonoBehaviour, IStoreListener
 
 
 
-        BaseObj _r = newItemAtLabel.GetComponent<BaseObj>();
         LeanTween.moveLocalX(newItemAtLabel.gameObject, _offset, 0);
         LeanTween.moveLocalX(newItemAtLabel.gameObject, 0, 1).setEaseOutBack();
         LeanTween.scale(newItemAtLabel.gameObject, new Vector3(1.2f, 1.2f, 1), 0.2f).setDelay(1).setRepeat(2).setLoopPingPong();
@@ -496,9 +494,7 @@ public class Core : MonoBehaviour, IStoreListener
         }
 
         oldGold = pd.saveData.gold;
-        string _string = gv.dollarSymbol + Util.ConvertNumber(pd.saveData.gold, false, false);
-
-        scoreTxt.text = _string;
+        scoreTxt.text = gv.dollarSymbol + Util.ConvertNumber(pd.saveData.gold, false, false);
     }
 
 
@@ -597,7 +593,6 @@ public class Core : MonoBehaviour, IStoreListener
     {
         textSpamEntries = new List<TextSpammer>();
 
-        double _loc = -1.093526;
         for (int i = 0; i < amt; ++i)
         {
             GameObject obj = (GameObject)Instantiate(Resources.Load("Textspam"));
@@ -1241,8 +1236,8 @@ public class Core : MonoBehaviour, IStoreListener
 
         // The camera is raised to match the UI, and the shake's resting position is recorded again
         // so later shakes return to the new spot.
-        uiStuff.transform.position = new Vector3(0, 0.7f, 0);
-        camShake.mainCamera.transform.position = new Vector3(0, 0.7f, -10);
+        uiStuff.transform.position = new Vector3(0, gv.removeAdsMod, 0);
+        camShake.mainCamera.transform.position = new Vector3(0, gv.removeAdsMod, -10);
         camShake.originalCameraPosition = Camera.main.transform.position;
 
 

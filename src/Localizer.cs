@@ -26,10 +26,8 @@ public class Localizer : MonoBehaviour
     /// </summary>
     public static void ParseXML(string Lang)
     {
-        string fileName = "cs_" + Lang + "_str.xml";
         string resName = "cs_" + Lang + "_str";
 
-        string xmlPath = string.Empty;
         TextAsset data = (TextAsset) Resources.Load(resName, typeof(TextAsset));
 
        DarkXML xml = new DarkXML(data.text);
@@ -117,9 +115,7 @@ public class Localizer : MonoBehaviour
 
     private static string AddNum(string _base, string _num)
     {
-        string newS = _base;
-        newS = _base.Replace("{num}", _num);
-        return newS;
+        return _base.Replace("{num}", _num);
     }
 
     void Update()

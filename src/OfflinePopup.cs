@@ -61,13 +61,13 @@ public class OfflinePopup : BaseObj
         rewardAmt = 100 + pd.saveData.offlineEarning * Mathf.Floor(secondsPassed / 60);
         Debug.Log("REWARD AMT: " + rewardAmt);
         // Counts the cash label up from 0 to the reward over 1.5 seconds.
-        var rewardAmtTween = LeanTween.value(this.gameObject, (float _val) => {
+        LeanTween.value(this.gameObject, (float _val) => {
             this.txtCash.text = Util.ConvertNumber(_val, false, false);
         }, 0, rewardAmt, 1.5f);
 
         // The video option shows double the reward, the basic collect the plain amount.
         this.txtRewardAmt.text = gv.dollarSymbol + Util.ConvertNumber(rewardAmt * 2, false, false);
-        this.txtBasicAmt.text = gv.dollarSymbol + Util.ConvertNumber(rewardAmt * 1, false, false);
+        this.txtBasicAmt.text = gv.dollarSymbol + Util.ConvertNumber(rewardAmt, false, false);
 
         Beldatia.ShowWindow();
     }

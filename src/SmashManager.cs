@@ -906,7 +906,7 @@ public class SmashManager : MonoBehaviour
         float spawnYPos = spawnYMax * ratio;
         smashObj.mask.GetComponent<RectTransform>().sizeDelta = new Vector2(4.81f,maskYPos);
 
-        boxCollide.transform.localScale = (Vector2)new Vector2(28.318f,spawnYPos);
+        boxCollide.transform.localScale = new Vector2(28.318f,spawnYPos);
 
         float particleYMax = 2.3f;
         float particleMinus = 1.7f;

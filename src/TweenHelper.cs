@@ -156,7 +156,7 @@ public static class TweenHelper
         LeanTween.value(_text.gameObject, (float _val) => {
 
             _text.text = Mathf.Floor(_val).ToString();
-        }, (float)_start, (float)_end, (float)_spd);
+        }, _start, _end, (float)_spd);
     }
 
     public static void TweenTextColor(Txt _text, double _spd, string _color, double _alpha) 

@@ -51,7 +51,7 @@ public class UnlockPopup : MonoBehaviour
 
         // Shows base value times the marketing multiplier: a value of 5 with marketing 2 reads 10
         // per piece.
-        txtValue.text = gv.dollarSymbol+(prize.value*pd.saveData.marketing)+"/"+Localizer.GetString("piece");;
+        txtValue.text = gv.dollarSymbol+(prize.value*pd.saveData.marketing)+"/"+Localizer.GetString("piece");
         // Loads "<name>_<id>_a" from Resources. Resources.Load gives null when no such sprite
         // exists.
         prizeItem.sprite = Resources.Load<Sprite>(prize.name + "_" + prize.id+"_a");

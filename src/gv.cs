@@ -35,8 +35,7 @@ public static class gv
    public static float removeAdsMod = 0.7f;
 	static public int GetSecondsPassed(DateTime d1, DateTime d2)
 	{
-		var comp = (d2 - d1).TotalSeconds;
-		return (int)comp;
+		return (int)(d2 - d1).TotalSeconds;
 	}
 	static public int GetSecondsPassedGame()
 	{
@@ -44,8 +43,7 @@ public static class gv
         // With no stored away time, the elapsed time is 0.
         if (pd.saveData.awayTime == string.Empty) { awayStoredTime = DateTime.UtcNow; }
         else { awayStoredTime = Convert.ToDateTime(pd.saveData.awayTime); }
-        var comp = (DateTime.UtcNow - awayStoredTime).TotalSeconds;
-        return (int)comp;
+        return (int)(DateTime.UtcNow - awayStoredTime).TotalSeconds;
 	}
 	public static string coreYellow = "FFFEDC";
 	public static string dollarSymbol = "$";
